@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DifficultyManager : MonoBehaviour
+{
+    public int RoundDuration;
+
+    private void Awake()
+    {
+
+    }
+
+}
