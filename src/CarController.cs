@@ -161,10 +161,10 @@ public class CarController : MonoBehaviour
             // normal curves on the rear wheels.
             wheelRR.sidewaysFriction = SlideCurve;
             wheelRL.sidewaysFriction = SlideCurve;
-            // Drift replaces the steer angle set above with h·r·(1 − 1/1.1), about a tenth of it.
-            // turnRadius 6 at full input gives about 0.55°.
-            wheelFR.steerAngle = Input.GetAxis("Horizontal") * turnRadius + (-Input.GetAxis("Horizontal") / 1.1f * turnRadius);
-            wheelFL.steerAngle = Input.GetAxis("Horizontal") * turnRadius + (-Input.GetAxis("Horizontal") / 1.1f * turnRadius);
+            // Drift replaces the steer angle set above with h·r·(1 − 1.1), a tenth of it turned the
+            // other way. turnRadius 6 at full right input gives -0.6°.
+            wheelFR.steerAngle = Input.GetAxis("Horizontal") * turnRadius + (-Input.GetAxis("Horizontal") * 1.1f * turnRadius);
+            wheelFL.steerAngle = Input.GetAxis("Horizontal") * turnRadius + (-Input.GetAxis("Horizontal") * 1.1f * turnRadius);
         }
 
         if (Input.GetButton("Boost"))

@@ -34,15 +34,13 @@ public class NumberAnimator : MonoBehaviour
 
     /// <summary>
     /// Number picks the row: 0 final cash, 1 missed kids, 2 fines, 3 grade bonus, 4 maximum cash.
-    /// Case 0 writes FinalCash into maxCash's text and case 4 writes maxCash into NetCash's text,
-    /// so the names are crossed.
     /// </summary>
     public void animateNumber(int Number)
     {
         switch (Number)
         {
             case 0:
-                numberText = maxCash;
+                numberText = NetCash;
                 Debug.Log(brs.FinalCash + "b4");
                 AddToNumber(brs.FinalCash);
                 Debug.Log(brs.FinalCash + "after");
@@ -64,7 +62,7 @@ public class NumberAnimator : MonoBehaviour
                 currentSign = dollarSign;
                 break;
             case 4:
-                numberText = NetCash;
+                numberText = maxCash;
                 AddToNumber(brs.maxCash);
                 currentSign = dollarSign;
                 break;

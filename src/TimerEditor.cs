@@ -23,9 +23,6 @@ public class TimerEditor : MonoBehaviour
     void Start()
     {
         Timer.color = timeColorNormal;
-        // roundDurationSeconds is still zero here, because the switch below sets it afterwards.
-        currentTimeSeconds = roundDurationSeconds;
-        Timer.text = ("" + currentTimeSeconds);
         gameStartTime = Time.time;
 
         switch (GameVariables.Dificulty)
@@ -55,6 +52,8 @@ public class TimerEditor : MonoBehaviour
                 roundDurationSeconds = 110;
                 break;
         }
+        currentTimeSeconds = roundDurationSeconds;
+        Timer.text = ("" + currentTimeSeconds);
 
 
     }
