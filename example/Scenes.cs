@@ -124,7 +124,7 @@ public static class Scenes
         var ui = hud.AddComponent<BusUIManager>();
 
         GameObject bus = Obj("Bus", null, 0, 1, 0, "Bus");
-        bus.AddComponent<Rigidbody>().mass = 2f;
+        bus.AddComponent<Rigidbody>().mass = 1f;
         Box(bus, 2.5f, 2, 2, false, 3);
         Box(Obj("Body", bus), 2.5f, 2, 6, false, -1);
         Box(Obj("PickUp", bus), 6, 2, 4, true);
@@ -198,7 +198,7 @@ public static class Scenes
                 Box(kid, 0.5f, 1.8f, 0.5f, true);
                 kid.AddComponent<Animator>();
                 var kidScript = kid.AddComponent<KidScript>();
-                kidScript.moveSpeed = 10;
+                kidScript.moveSpeed = 5;
                 kidScript.puffParticle = puff;
                 stop.kidList.Add(kidScript);
             }

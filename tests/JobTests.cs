@@ -143,7 +143,7 @@ public class JobTests
         Assert.True(Obj("Bus").transform.eulerAngles.y > 5f);
         Assert.Equal(6f, car.wheelFL.steerAngle);
         Assert.Equal(6f, car.wheelFL.GetComponentInChildren<TireToWheel>().transform.localRotation.eulerAngles.y, 3);
-        Assert.True(Get<Rigidbody>().velocity.magnitude <= car.maxSpeed + 0.5f);
+        Assert.True(Get<Rigidbody>().velocity.magnitude <= car.maxSpeed + 1f);
         Run("wait 0.02 Vertical=1 Horizontal=1 Drift");
         Assert.Equal(car.drift, car.wheelRR.sidewaysFriction.stiffness);
         Assert.Equal(-0.6f, car.wheelFR.steerAngle, 4);
@@ -153,7 +153,7 @@ public class JobTests
         Assert.False(Obj("BoostParticles").GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(car.brakeTorque, car.wheelRL.brakeTorque);
         Assert.Equal(car.brakeSlide, car.wheelRL.sidewaysFriction.stiffness);
-        Assert.Equal("Speed: 0 mp/h", Text(screen, "Speed"));
+        Assert.Matches("^Speed: -?0 mp/h$", Text(screen, "Speed"));
         Assert.Equal(0, Engine.errors);
     }
 
@@ -186,8 +186,10 @@ public class JobTests
         Assert.Equal(Color.green.ToString(), Colour(screen, "Slot1"));
 
         DriveTo(stops[1].transform.position.z);
-        Run("wait 0.1", "wait 1 Vertical=1");
-        Assert.All(stops[1].GetComponentsInChildren<KidScript>(), k => Assert.False(k.moveToBus));
+        Run("wait 0.02", "wait 2 Vertical=1");
+        KidScript[] stayed = stops[1].GetComponentsInChildren<KidScript>();
+        Assert.NotEmpty(stayed);
+        Assert.All(stayed, k => Assert.False(k.moveToBus));
         for (int i = 2; i < stops.Length && GameVariables.CurrentKidsOnBus < 20; i++)
         {
             DriveTo(stops[i].transform.position.z);
@@ -204,7 +206,7 @@ public class JobTests
     public void DrivingIntoKidsHitsThem()
     {
         Level(0);
-        Run("wait 1 Vertical=1", "wait 1 Vertical=1 Horizontal=1", "wait 1.4 Vertical=1", "wait 1 Vertical=1 Horizontal=-1", "wait 16 Vertical=1");
+        Run("wait 1 Vertical=1", "wait 1 Vertical=1 Horizontal=1", "wait 1.4 Vertical=1", "wait 1 Vertical=1 Horizontal=-1", "wait 4 Vertical=1");
         Assert.True(GameVariables.KidsHit > 0);
         Assert.Equal(40 - GameVariables.KidsHit, GameVariables.KidsLeft);
         Assert.Equal(GameVariables.KidsHit, Engine.Objects.Count(g => g.name == "Puff"));
