@@ -1,6 +1,7 @@
 // The host's part: starts the game at scene 0 and plays it from commands typed on standard input.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -39,9 +40,9 @@ public static class Host
                     string input = words[i] == "Mouse" && i + 1 < words.Length ? "Mouse " + words[++i] : words[i];
                     string[] pair = input.Split('=');
                     held.Add(pair[0]);
-                    Input.Set(pair[0], pair.Length > 1 ? float.Parse(pair[1]) : 1f);
+                    Input.Set(pair[0], pair.Length > 1 ? Number(pair[1]) : 1f);
                 }
-                for (int frames = Math.Max(1, (int)Math.Round(float.Parse(words[1]) / 0.02f)); frames > 0 && !Engine.quit; frames--)
+                for (int frames = Math.Max(1, (int)Math.Round(Number(words[1]) / 0.02f)); frames > 0 && !Engine.quit; frames--)
                     Engine.Step();
                 held.ForEach(name => Input.Set(name, 0f));
                 break;
@@ -50,7 +51,7 @@ public static class Host
                 Engine.Step();
                 break;
             case "slide" when words.Length == 3 && Find<Slider>(words) is Slider slider:
-                Engine.Call(() => slider.value = float.Parse(words[2]));
+                Engine.Call(() => slider.value = Number(words[2]));
                 Engine.Step();
                 break;
             default:
@@ -58,6 +59,8 @@ public static class Host
         }
         return Screen();
     }
+
+    static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
     static T Find<T>(string[] words) where T : Component =>
         words.Length < 2 ? null : Engine.Objects.Where(g => g.name == words[1]).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);

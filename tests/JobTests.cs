@@ -217,10 +217,7 @@ public class JobTests
     public void DropOffAtTheSchool()
     {
         Level(0);
-        BusStopScript stop = Stops[0];
-        int kids = Kids(stop);
-        DriveTo(stop.transform.position.z);
-        Run("wait 2");
+        int kids = BoardFirstGroup();
         string screen = DriveTo(220);
         Assert.Equal(kids, GameVariables.KidsDroppedOff);
         Assert.Equal(40 - kids, GameVariables.KidsLeft);

@@ -67,6 +67,16 @@ static class Play
 
     public static int Kids(BusStopScript stop) => stop.GetComponentsInChildren<KidScript>().Length;
 
+    // Stops at the southernmost group until its kids have boarded; gives how many they were.
+    public static int BoardFirstGroup()
+    {
+        BusStopScript stop = Stops[0];
+        int kids = Kids(stop);
+        DriveTo(stop.transform.position.z);
+        Run("wait 2");
+        return kids;
+    }
+
     // Drives north until the bus is level with z, then brakes to a stop.
     public static string DriveTo(float z)
     {

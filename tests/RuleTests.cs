@@ -103,10 +103,7 @@ public class RuleTests
     public void NoDropOffWhenTooFast()
     {
         Level(0);
-        BusStopScript stop = Stops[0];
-        int kids = Kids(stop);
-        DriveTo(stop.transform.position.z);
-        Run("wait 2");
+        int kids = BoardFirstGroup();
         while (Bus.z < 228)
             Run("wait 0.1 Vertical=1");
         Assert.Equal(0, GameVariables.KidsDroppedOff);
