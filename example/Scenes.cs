@@ -59,11 +59,12 @@ public static class Scenes
         return fm;
     }
 
-    static void Cursor(bool locked)
+    static CursorLockScript Cursor(bool locked)
     {
         var cursor = Obj("Cursor").AddComponent<CursorLockScript>();
         cursor.cursorLocked = locked;
         cursor.canSeeCursor = !locked;
+        return cursor;
     }
 
     public static void MainMenu()
@@ -237,8 +238,7 @@ public static class Scenes
         mini.CameraDefaultSize = 30;
         mini.MinimumCameraSize = 10;
         mini.MaximumCameraSize = 60;
-        Cursor(true);
-        pm.CursorObj = GameObject.FindObjectOfType<CursorLockScript>().transform;
+        pm.CursorObj = Cursor(true).transform;
 
         GameObject fence = Obj("Fence", null, 0, 1, -12);
         Box(fence, 6, 2, 0.5f);
