@@ -73,9 +73,9 @@ public class CarController : MonoBehaviour
 
     public float Speed()
     {
-        // rpm × 60 gives turns per hour, /1000 converts metres to km, and ×0.621 converts km to
-        // miles. With radius 0.5 at 500 rpm this gives about 29.
-        return wheelRR.radius * Mathf.PI * wheelRR.rpm * 60 / 1000 * 0.621f;
+        // rpm × 60 gives turns per hour, each turn is 2πr metres, /1000 converts metres to km, and
+        // ×0.621 converts km to miles. With radius 0.5 at 500 rpm this gives about 59.
+        return wheelRR.radius * 2 * Mathf.PI * wheelRR.rpm * 60 / 1000 * 0.621f;
     }
 
     public float Rpm()

@@ -136,7 +136,8 @@ public class JobTests
         var car = Get<CarController>();
         string screen = Run("wait 1 Vertical=1");
         Assert.True(Bus.z > 3);
-        Assert.Equal("Speed: 11 mp/h", Text(screen, "Speed"));
+        // A wheel turn is 2πr, so this is the bus's own speed of about 10 m/s.
+        Assert.Equal("Speed: 22 mp/h", Text(screen, "Speed"));
         Assert.Equal(0f, car.wheelFR.motorTorque);
         Assert.True(car.wheelRL.motorTorque > 0f);
         Run("wait 1 Vertical=1 Horizontal=1");
