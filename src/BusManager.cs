@@ -127,7 +127,7 @@ public class BusManager : MonoBehaviour
         // Each call removes the first entry, so layers leave in list order.
         busLayers.RemoveAt(0);
 
-        camController.camDistance = cameraDistanceByDifficulty[GameVariables.Dificulty];
+        camController.camDistance = cameraDistanceByDifficulty[Mathf.Min(GameVariables.Dificulty, 3)];
         
     }
 
