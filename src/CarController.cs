@@ -95,7 +95,7 @@ public class CarController : MonoBehaviour
 
         //sets the torque (brakes and direction) to move the wheels
         var a = (Input.GetAxis("Vertical") * torque);
-        var c = a;
+        var c = Input.GetButton("Brake") ? 0 : a;
 
         //this is the lerping function that approaches the maxRPM based on how far the speed is to the max speed (closely related to our ratio concept for the turning)
         if (Mathf.Abs(wheelRL.rpm) < idealRPM)
@@ -108,7 +108,7 @@ public class CarController : MonoBehaviour
         {
             // At 750 rpm with maxRPM 1000 the torque is halved. Lerp clamps t, so from maxRPM
             // upward it is 0.
-            c = Mathf.Lerp(c, 0, (wheelRL.rpm - idealRPM) / (maxRPM - idealRPM));
+            c = Mathf.Lerp(c, 0, (Mathf.Abs(wheelRL.rpm) - idealRPM) / (maxRPM - idealRPM));
         }
 
         // Swapping the two wheels flips both the travel difference and the force sign, so the pair
