@@ -37,8 +37,8 @@ public class CursorLockScript : MonoBehaviour
         // if lock setting is false.
         else if(!cursorLocked)
         {
-            //Unhides the cursor
-            Cursor.visible = true;
+            //Shows the cursor if the visibility setting allows it
+            Cursor.visible = canSeeCursor;
             //Unlocks the cursor position to the screen 
             Cursor.lockState = CursorLockMode.None;
         }
