@@ -171,8 +171,10 @@ namespace UnityEngine
                     Send(b, message, arg);
         }
 
-        static List<MonoBehaviour> Behaviours(bool started) =>
-            all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.awake && b.started == started).ToList();
+        // The components of type T on active objects.
+        internal static List<T> Active<T>() => all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+
+        static List<MonoBehaviour> Behaviours(bool started) => Active<MonoBehaviour>().Where(b => b.awake && b.started == started).ToList();
 
         static void Broadcast(string message)
         {

@@ -68,19 +68,17 @@ namespace UnityEngine
     {
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static List<T> Active<T>() => Engine.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-
         internal static void Step(float dt)
         {
-            foreach (WheelCollider wheel in Active<WheelCollider>())
-                Drive(wheel, wheel.GetComponentInParent<Rigidbody>(), dt);
-            foreach (Rigidbody body in Active<Rigidbody>())
+            foreach (WheelCollider wheel in Engine.Active<WheelCollider>())
+                Drive(wheel, BodyOf(wheel), dt);
+            foreach (Rigidbody body in Engine.Active<Rigidbody>())
             {
                 body.transform.position += body.velocity * dt;
                 Vector3 turn = body.angularVelocity * (dt * 57.29578f);
                 body.transform.rotation = Quaternion.Euler(turn.x, turn.y, turn.z) * body.transform.rotation;
             }
-            List<BoxCollider> boxes = Active<BoxCollider>();
+            List<BoxCollider> boxes = Engine.Active<BoxCollider>();
             touching.RemoveWhere(p => p.Item1.destroyed || p.Item2.destroyed);
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
