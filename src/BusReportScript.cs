@@ -66,8 +66,8 @@ public class BusReportScript : MonoBehaviour
         FinalCash = netCash;//animation text
 
         
-        Grades list = (Grades)grade;
-        string stringGrade = list.ToString();
+        Grades letterGrade = (Grades)grade;
+        string stringGrade = letterGrade.ToString();
         // Index 5 is APLUS in the enum, so its name is replaced with "A+" for display.
         if(grade != 5)
         {

@@ -42,11 +42,11 @@ public class CameraController : MonoBehaviour
     {
         if (active)
         {
-            float a = (invertY ? 1 : -1);
+            float yDirection = (invertY ? 1 : -1);
             // Not scaled by deltaTime, so the turn is per frame. Sensitivity 50 turns by half the
             // raw axis value each frame.
             currentX += Input.GetAxis("Mouse X") * sensitivityX / 100;
-            currentY += (a) * Input.GetAxis("Mouse Y") * sensitivityY / 100;
+            currentY += yDirection * Input.GetAxis("Mouse Y") * sensitivityY / 100;
 
             currentY = Mathf.Clamp(currentY, Y_AngleMin, Y_AngleMax);
         }

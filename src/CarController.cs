@@ -94,21 +94,21 @@ public class CarController : MonoBehaviour
             rb.velocity = Vector3.ClampMagnitude(rb.velocity, maxSpeed);
 
         //sets the torque (brakes and direction) to move the wheels
-        var a = (Input.GetAxis("Vertical") * torque);
-        var c = Input.GetButton("Brake") ? 0 : a;
+        var inputTorque = (Input.GetAxis("Vertical") * torque);
+        var driveTorque = Input.GetButton("Brake") ? 0 : inputTorque;
 
         //this is the lerping function that approaches the maxRPM based on how far the speed is to the max speed (closely related to our ratio concept for the turning)
         if (Mathf.Abs(wheelRL.rpm) < idealRPM)
         {
-            // With full input and torque 25, idealRPM 500 and 250 rpm give c = Lerp(2.5, 25, 0.5)
-            // = 13.75.
-            c = Mathf.Lerp(c / 10, c, (Mathf.Abs(wheelRL.rpm)) / idealRPM);
+            // With full input and torque 25, idealRPM 500 and 250 rpm give driveTorque =
+            // Lerp(2.5, 25, 0.5) = 13.75.
+            driveTorque = Mathf.Lerp(driveTorque / 10, driveTorque, (Mathf.Abs(wheelRL.rpm)) / idealRPM);
         }
         else
         {
             // At 750 rpm with maxRPM 1000 the torque is halved. Lerp clamps t, so from maxRPM
             // upward it is 0.
-            c = Mathf.Lerp(c, 0, (Mathf.Abs(wheelRL.rpm) - idealRPM) / (maxRPM - idealRPM));
+            driveTorque = Mathf.Lerp(driveTorque, 0, (Mathf.Abs(wheelRL.rpm) - idealRPM) / (maxRPM - idealRPM));
         }
 
         // Swapping the two wheels flips both the travel difference and the force sign, so the pair
@@ -121,13 +121,13 @@ public class CarController : MonoBehaviour
         wheelFL.steerAngle = Input.GetAxis("Horizontal") * turnRadius;
 
         // if is rear, animate front wheel, if not, give torque. otherwise make it 0 (depending on drive mode)
-        wheelFR.motorTorque = (driveMode == DriveMode.Rear) ? 0 : c;
-        wheelFL.motorTorque = (driveMode == DriveMode.Rear) ? 0 : c;
+        wheelFR.motorTorque = (driveMode == DriveMode.Rear) ? 0 : driveTorque;
+        wheelFL.motorTorque = (driveMode == DriveMode.Rear) ? 0 : driveTorque;
 
         // if isFront, rotate wheel, if not go 0
 
-        wheelRR.motorTorque = (driveMode == DriveMode.Front) ? 0 : c;
-        wheelRL.motorTorque = (driveMode == DriveMode.Front) ? 0 : c;
+        wheelRR.motorTorque = (driveMode == DriveMode.Front) ? 0 : driveTorque;
+        wheelRL.motorTorque = (driveMode == DriveMode.Front) ? 0 : driveTorque;
 
         //when the inputs are beyond these borders, ie press the left option, rb.velocity checks if you are going left or right and then applies torque to that wheel,
         //not necesarily making the entire vehicle turn
@@ -139,7 +139,7 @@ public class CarController : MonoBehaviour
             wheelFL.brakeTorque = brakeTorque;
             wheelRR.brakeTorque = brakeTorque;
             wheelRL.brakeTorque = brakeTorque;
-            c = 0;
+            driveTorque = 0;
             wheelRR.sidewaysFriction = BrakeCurve;
             wheelRL.sidewaysFriction = BrakeCurve;
         }
