@@ -70,7 +70,7 @@ public class BusManager : MonoBehaviour
             {
                 Debug.Log("Theres a kid in range");
 
-                if (seatsLeft > 0 == true)
+                if (seatsLeft > 0)
                 {
                     other.gameObject.GetComponent<KidScript>().GetPickedUp();
                     seatsLeft--;

@@ -95,7 +95,7 @@ public class BusReportScript : MonoBehaviour
         int totalNumber = GameVariables.TotalNumberOfKids;
 
         // TotalNumberOfKids of zero makes this divide by zero.
-        float quotientOfKids = (float)numberOfKidsDroppedOff / (float)totalNumber;
+        float quotientOfKids = (float)numberOfKidsDroppedOff / totalNumber;
         int percentageOfKidsDroppedOff = Mathf.CeilToInt(quotientOfKids * 100);
         // Truncating to int is 1 only when every kid was delivered.
         if ((int)quotientOfKids == 1) //give an A+

@@ -203,7 +203,7 @@ public class CarController : MonoBehaviour
 
         // travelL 0.3 and travelR 0.7 with AntiRoll 20000 give −8000. The left side is pushed up
         // by 8000 and the right side down by 8000.
-        var antiRollForce = (float)(travelL - travelR) * AntiRoll;
+        var antiRollForce = (travelL - travelR) * AntiRoll;
 
         if (groundedL)
         {

@@ -23,7 +23,6 @@ public class TireToWheel : MonoBehaviour
         Vector3 pos = wheelTransform.localPosition;
 
         WheelHit hit;
-        hit = new WheelHit();
 
         if (collider.GetGroundHit(out hit))
         {

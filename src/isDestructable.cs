@@ -60,7 +60,7 @@ public class isDestructable : MonoBehaviour
                     Destroy(gameObject);
                     // Destroy is deferred, so the transform can still be read here. Trigger breaks
                     // add no push force.
-                    GameObject destroyedObj = Instantiate(destroyedVersion, transform.position, transform.rotation);
+                    Instantiate(destroyedVersion, transform.position, transform.rotation);
                 }
             }
         }
