@@ -68,8 +68,8 @@ public class BusReportScript : MonoBehaviour
         
         Grades letterGrade = (Grades)grade;
         string stringGrade = letterGrade.ToString();
-        // Index 5 is APLUS in the enum, so its name is replaced with "A+" for display.
-        if(grade != 5)
+        // APLUS is shown as "A+".
+        if(letterGrade != Grades.APLUS)
         {
             GradeLabel.text = stringGrade;
         }
